@@ -466,7 +466,7 @@ public class BallScript : MonoBehaviour
         // the canvas score text.
         if (Social.localUser.authenticated)
         {
-            Social.ReportScore((long)UIScript.Score, "YOUR_LEADERBOARD_ID", (bool success) => {
+            Social.ReportScore((long)UIScript.Score, GPGSIds.leaderboard_best_score, (bool success) => {
                 if (success)
                 {
                     ScoreTextInCanvas.text = "Success";

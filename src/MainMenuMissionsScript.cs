@@ -73,7 +73,7 @@ public class MainMenuMissionsScript : MonoBehaviour
         MissionTable.Add("Mission44: Switches 1250");
         MissionTable.Add("Mission45: Beat your Best");
         MissionTable.Add("Mission46: Score 3500");
-        MissionTable.Add("Mission47: 300 Switches Under 750");
+        MissionTable.Add("Mission47: 350 Switches Under 750");
         MissionTable.Add("Mission48: Total Switches 25000");
         MissionTable.Add("Mission49: Score 5000");
         MissionTable.Add("Mission50: Swtiches 1500");

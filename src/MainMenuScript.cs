@@ -91,6 +91,7 @@ public class MainMenuScript : MonoBehaviour {
             else
             {
             }
+            SignInCallback(success);
         });
     }
 
@@ -567,7 +568,7 @@ public class MainMenuScript : MonoBehaviour {
     /// </summary>
     private void setMissionIcons()
     {
-        for (int i = 0; i < 50; i++)
+        for (int i = 1; i <= 50; i++)
         {
             if (PlayerPrefs.GetInt("Objective" + i) == 1)
             {

@@ -127,7 +127,7 @@ public class MissionsScript : MonoBehaviour {
         MissionTable.Add("Mission33: Score 1250");
         MissionTable.Add("Mission34: Switches 750" );
         MissionTable.Add("Mission35: Total Switches 10000");
-        MissionTable.Add("Mission36: 1250 Switches Under 250");
+        MissionTable.Add("Mission36: 125 Switches Under 250");
         MissionTable.Add("Mission37: 250 Switches Under 400");
         MissionTable.Add("Mission38: Use Boost 10 Times");
         MissionTable.Add("Mission39: Score 1500");
@@ -313,7 +313,7 @@ public class MissionsScript : MonoBehaviour {
             }
         }
         else if(i == 19) {
-            if(UIScript.Score >= 250.0f && StaticClass.CollectableCount == 0) {
+            if(UIScript.Score >= 250.0f && StaticClass.BoostCount == 0) {
                 PlayerPrefs.SetInt("Objective" + 19, 1);
                 MissionText.text = "Mission Done";
                 StartCoroutine(WaitForEndOfMissionText());

@@ -143,9 +143,9 @@ public class UIScript : MonoBehaviour
             // Inside FixedUpdate, Time.deltaTime is the fixed step, so this counts seconds at the
             // physics rate.
             Timer += Time.deltaTime;
-            // && binds tighter than ||. Any one pending objective whose previous objective is done
-            // (12→13, 16→17, 22→23) turns on the timer display.
-            if (PlayerPrefs.GetInt("Objective" + 13) == 0 && PlayerPrefs.GetInt("Objective" + 12) == 1 || PlayerPrefs.GetInt("Objective" + 17) == 0 && PlayerPrefs.GetInt("Objective" + 16) == 1 || PlayerPrefs.GetInt("Objective" + 23) == 0 && PlayerPrefs.GetInt("Objective" + 22) == 1)
+            // && binds tighter than ||. An idle mission that is the current one (15→16, 27→28) turns
+            // on the timer display.
+            if (PlayerPrefs.GetInt("Objective" + 16) == 0 && PlayerPrefs.GetInt("Objective" + 15) == 1 || PlayerPrefs.GetInt("Objective" + 28) == 0 && PlayerPrefs.GetInt("Objective" + 27) == 1)
             {
                 if (Timer <= TimerThreeshold)
                 {
