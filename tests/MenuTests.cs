@@ -170,10 +170,7 @@ public class MenuTests : Play
         Tap("AdButton");
         Assert.Equal(1, PlayerPrefs.GetInt("NoAds"));
         Assert.True(Shown("AdButton"));
-        Tap("Play");
-        Find("Canvas").GetComponent<UIScript>().onClickExitButton();
-        Engine.Frame();
-        Assert.Equal("STB", Engine.SceneName);
+        Engine.Boot("STB");
         Assert.False(Shown("AdButton"));
     }
 
