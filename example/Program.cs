@@ -21,8 +21,8 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length < 2) continue;
+            var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).Append("").ToArray();
+            if (words.Length == 1) continue;
             if (words[0] == "wait" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) Engine.Wait(seconds);
             else if (words[0] == "tap") { if (!Engine.Tap(words[1])) Console.WriteLine($"(nothing to tap named {words[1]})"); }
             else if (words[0] == "swipe" && (words[1] == "up" || words[1] == "down")) Engine.Swipe(words[1] == "up" ? 100 : -100);

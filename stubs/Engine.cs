@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float FrameStep = 1f / 60, FixedStep = 0.02f;
+        const float FrameStep = 1f / 60, FixedStep = 0.02f;
 
         /// <summary>Scene builders by name; a name matches without regard to case.</summary>
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>(StringComparer.OrdinalIgnoreCase);
@@ -39,9 +39,11 @@ namespace UnityEngine
         static long frameCount;
         static double fixedTime;
 
-        /// <summary>Launches the player at a scene: time, input and the services start afresh; the scene loads in the first frame.</summary>
+        /// <summary>Launches the player at a scene: time, input, the log and the services start afresh; the scene loads in the first frame.</summary>
         public static void Boot(string scene)
         {
+            Directory.CreateDirectory(DataFolder);
+            File.Delete(Path.Combine(DataFolder, "Player.log"));
             time = realtime = fixedTime = 0;
             Time.timeScale = 1;
             Random.source = new System.Random(1);

@@ -24,7 +24,11 @@ public abstract class Play : IDisposable
         Scenes.Register();
     }
 
-    public void Dispose() => Console.SetOut(console);
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Directory.Delete(Engine.DataFolder, true);
+    }
 
     protected static void Prefs(params (string key, int value)[] prefs)
     {
