@@ -73,10 +73,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message)
-        {
-            Directory.CreateDirectory(Engine.DataFolder);
-            File.AppendAllText(Path.Combine(Engine.DataFolder, "Player.log"), message + Environment.NewLine);
-        }
+            => File.AppendAllText(Path.Combine(Engine.DataFolder, "Player.log"), message + Environment.NewLine);
 
         public static void LogError(object message) => Log(message);
     }
