@@ -49,7 +49,7 @@ public class BallScript : MonoBehaviour
 
     private AudioSource AudioSource;
 
-    private bool isValuesDisplayedInGameOverPanel;
+    private static bool isValuesDisplayedInGameOverPanel;
     public GameObject bar;
     public GameObject bar1;
     public GameObject GameOverPanel;
@@ -306,9 +306,9 @@ public class BallScript : MonoBehaviour
 
     void DisplayValuesIntoGameOverPanel()
     {       
-        // Both the death coroutine and the skip button call this. The guard keeps the switches
-        // from being added to "TotalSwitches" twice. For example, 12 switches on top of 300 saves
-        // 312.
+        // Both the death coroutine and the skip button call this. The guard, shared by the three
+        // balls, keeps the switches from being added to "TotalSwitches" twice. For example, 12
+        // switches on top of 300 saves 312.
         if (!isValuesDisplayedInGameOverPanel)
         {
             int currentSwitchesCount = PlayerScript.switches;            

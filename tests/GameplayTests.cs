@@ -185,12 +185,16 @@ public class GameplayTests : Play
         Assert.True(Shown("FirstBall") && StaticClass.isBallAlive);
         Assert.False(Shown("LifeRemainingPanel"));
 
-        Prefs(("NoOfLives", 2));
+        Prefs(("NoOfLives", 2), ("TotalSwitches", 100));
+        Engine.Swipe(100);
+        Engine.Swipe(100);
         Hit();
         Tap("Cancel");
         Assert.True(Shown("GameOverPanel"));
         Assert.False(StaticClass.isBallAlive);
         Assert.Equal(2, PlayerPrefs.GetInt("NoOfLives"));
+        Engine.Wait(3); // the second lane's own death sequence must not add the switches again
+        Assert.Equal(102, PlayerPrefs.GetInt("TotalSwitches"));
     }
 
     /// <summary>Answers 200 on 127.0.0.1 and points HttpClient.DefaultProxy there, so the game finds itself online.</summary>
