@@ -460,6 +460,7 @@ public class BallScript : MonoBehaviour
         // FixedUpdate now routes every step to OnBallDeath.
         StaticClass.isBallAlive = false;
         AudioSource.clip = DeathClip;
+        if (PlayerPrefs.GetInt("Sound") == 1) AudioSource.Play();
         #region PlayGames Leaderboard
 
         // The score is reported only for an authenticated user. The callback shows the outcome in

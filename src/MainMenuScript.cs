@@ -555,7 +555,7 @@ public class MainMenuScript : MonoBehaviour {
         isMissionPanelOn = false;
         MissionView.SetActive(false);
         MissionTextPanel.SetActive(false);
-        AdButton.SetActive(true);
+        AdButton.SetActive(PlayerPrefs.GetInt("NoAds") != 1);
     }
     public void onClickCancelButtonOfMissionPanel()
     {

@@ -16,8 +16,8 @@ public class MissionsScript : MonoBehaviour {
     public Text MissionCompleteText;
     public Text Objective2Text;
     /// <summary>
-    /// Index 0 holds a blank entry so that mission n sits at index n. After setMissions it holds 51
-    /// entries.
+    /// Index 0 holds a blank entry so that mission n sits at index n, and index 51 a blank entry for
+    /// after the last mission. After setMissions it holds 52 entries.
     /// </summary>
     List<string> MissionTable;
     PlayerScript playerScript;
@@ -142,6 +142,8 @@ public class MissionsScript : MonoBehaviour {
         MissionTable.Add("Mission48: Total Switches 25000");
         MissionTable.Add("Mission49: Score 5000");
         MissionTable.Add("Mission50: Swtiches 1500");
+        // A blank entry after the last mission: the text once all fifty are done.
+        MissionTable.Add(" ");
 
     }
 

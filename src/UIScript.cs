@@ -75,6 +75,8 @@ public class UIScript : MonoBehaviour
         else
         {
             yield return null;
+            // Checks again each frame until the score reaches 10.
+            StartCoroutine(FadeOutText());
         }
     }
 
@@ -127,7 +129,7 @@ public class UIScript : MonoBehaviour
         BestTextInGameOverPanel.text = PlayerPrefs.GetInt("Best").ToString();
 
 
-        if (PlayerPrefs.HasKey("FirstTime"))
+        if (!PlayerPrefs.HasKey("FirstTime"))
         {
             TutorialPanel.SetActive(true);
             Debug.Log("active");
@@ -240,9 +242,9 @@ public class UIScript : MonoBehaviour
                 BestScoreInGameOverPanel += 1;
             }
 
-            // The equality relies on ScoreIncreaseRate staying 1, since a larger step can step
-            // past the final score.
-            if (scoreForGameOverPanel == ScoreFinalizer)
+            // The counter reaches the final score, or steps past it after the jump at 500 or for a
+            // final score of 0, so the count-up sound stops.
+            if (scoreForGameOverPanel >= ScoreFinalizer)
             {
                 AudioCamera.enabled = false;
             }

@@ -187,7 +187,7 @@ public class WeaponGeneration : MonoBehaviour
                 WeaponList.Add(2);
             }
 
-            else if (UIScript.Score > 20f && UIScript.Score < 50f)
+            else if (UIScript.Score >= 20f && UIScript.Score < 50f)
             {
                 for (int i = 0; i < 4; i++)
                 {
@@ -199,7 +199,7 @@ public class WeaponGeneration : MonoBehaviour
                 }
             }
 
-            else if (UIScript.Score > 50f && UIScript.Score < 100)
+            else if (UIScript.Score >= 50f && UIScript.Score < 100)
             {
                 for (int i = 0; i < 7; i++)
                 {

@@ -72,6 +72,7 @@ public class GameplayTests : Play
     {
         Engine.Boot("STB");
         Tap("Play");
+        Assert.True(Shown("TutorialPanel"));
         Engine.Wait(5.5f);
         Assert.Equal(0, Time.timeScale);
         Assert.Equal("Swipe Up or Down to Switch the ball", TextOf("TutorialText"));
@@ -81,6 +82,10 @@ public class GameplayTests : Play
         Assert.Equal(1, Time.timeScale);
         Assert.False(Shown("TutorialText"));
         Assert.Equal(1, PlayerPrefs.GetInt("NoOfPlaysFromStarting"));
+        StaticClass.inactiveWeapon = false;
+        Engine.Wait(1);
+        Assert.True(UIScript.Score >= 10);
+        Assert.False(Shown("TutorialPanel"));
     }
 
     [Fact]
@@ -169,6 +174,12 @@ public class GameplayTests : Play
         Engine.Wait(1);
         Assert.Equal((score.ToString(), score.ToString()), (TextOf("Score"), TextOf("Best")));
         Assert.Equal(0, Find("Audio Source").GetComponent<AudioSource>().volume);
+        Assert.False(Find("Main Camera").GetComponent<AudioSource>().enabled);
+
+        StartRun();
+        Hit(); // a final score of 0: the count-up sound stops all the same
+        Engine.Wait(0.1f);
+        Assert.False(Find("Main Camera").GetComponent<AudioSource>().enabled);
     }
 
     [Fact]
@@ -305,6 +316,15 @@ public class GameplayTests : Play
         UIScript.Score = 250;
         Engine.Frame();
         Assert.Equal(0, PlayerPrefs.GetInt("Objective19"));
+
+        StartRun(Done(49));
+        Player.switches = 1500;
+        Engine.Frame();
+        Hit();
+        Engine.Wait(1.1f);
+        Assert.Equal(("\t\t ", 1), (TextOf("Objective2Text"), PlayerPrefs.GetInt("Objective50")));
+        Tap("Replay"); // all fifty done: the run starts with no mission
+        Assert.DoesNotContain("Exception", System.IO.File.ReadAllText(System.IO.Path.Combine(Engine.DataFolder, "Player.log")));
     }
 
     [Fact]

@@ -172,6 +172,9 @@ public class MenuTests : Play
         Assert.True(Shown("AdButton"));
         Engine.Boot("STB");
         Assert.False(Shown("AdButton"));
+        Tap("Missions");
+        Tap("MissionsBack");
+        Assert.False(Shown("AdButton"));
     }
 
     [Fact]
