@@ -300,7 +300,6 @@ public class BallScript : MonoBehaviour
         PlayerScript.SwitchesText.text = " ";
         MissionsScript.ms.MissionText.text = " ";
         ScoreTextInCanvas.gameObject.SetActive(false);       
-        WaitForSeconds w = new WaitForSeconds(0.3f);
     }
 
 

@@ -83,10 +83,6 @@ public class MainMenuScript : MonoBehaviour {
             if (success)
             {
                 Debug.Log("Authentication successful");
-
-                string userInfo = "Username: " + Social.localUser.userName +
-                    "\nUser ID: " + Social.localUser.id +
-                    "\nIsUnderage: " + Social.localUser.underage;
             }
             else
             {

@@ -9,9 +9,6 @@ namespace UnityEngine.SocialPlatforms
     public interface ILocalUser
     {
         bool authenticated { get; }
-        string userName { get; }
-        string id { get; }
-        bool underage { get; }
         void Authenticate(Action<bool> callback);
     }
 
@@ -44,9 +41,6 @@ namespace UnityEngine
         class SignedOut : ILocalUser
         {
             public bool authenticated => false;
-            public string userName => "";
-            public string id => "";
-            public bool underage => false;
             public void Authenticate(Action<bool> callback) => callback(false);
         }
     }
@@ -84,9 +78,6 @@ namespace GooglePlayGames
 
         public ILocalUser localUser => this;
         public bool authenticated { get; private set; }
-        public string userName => authenticated ? "Local Player" : "";
-        public string id => authenticated ? "local" : "";
-        public bool underage => false;
 
         public void Authenticate(Action<bool> callback)
         {
