@@ -12,7 +12,7 @@ public class ParticleSystemScript : MonoBehaviour {
         isParticleSystemPlayed = false;
     } 
 
-    public void ProduceParticleSystem(GameObject f) {
+    public void ProduceParticleSystem(GameObject caller) {
         if(!isParticleSystemPlayed) {
 
             // Parented to the MainCamera-tagged object so the effect moves with the camera, and
