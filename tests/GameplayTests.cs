@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 10 to 20: a run in the Gameplay scene, started from the menu.</summary>
+/// <summary>A run in the Gameplay scene, started from the menu.</summary>
 public class GameplayTests : Play
 {
     static (string, int)[] Done(int missions)

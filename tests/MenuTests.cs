@@ -4,7 +4,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 9: the splash and the main menu.</summary>
+/// <summary>The splash and the main menu.</summary>
 public class MenuTests : Play
 {
     [Fact]
